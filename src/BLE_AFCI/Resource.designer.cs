@@ -59,6 +59,12 @@ namespace BLE_AFCI {
 			// aapt resource value: 0x7f020007
 			public const int clr_pressed = 2130837511;
 			
+			// aapt resource value: 0x7f020008
+			public const int rounded = 2130837512;
+			
+			// aapt resource value: 0x7f020009
+			public const int roundedred = 2130837513;
+			
 			static Drawable() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -72,11 +78,53 @@ namespace BLE_AFCI {
 		/// </summary>
 		public class Id {
 			
+			// aapt resource value: 0x7f050049
+			public const int LinearLayout_one = 2131034185;
+			
+			// aapt resource value: 0x7f050047
+			public const int NVLayout = 2131034183;
+			
+			// aapt resource value: 0x7f050048
+			public const int ProgressBar = 2131034184;
+			
 			// aapt resource value: 0x7f050004
 			public const int ScanButton = 2131034116;
 			
 			// aapt resource value: 0x7f050005
 			public const int box_device = 2131034117;
+			
+			// aapt resource value: 0x7f050065
+			public const int btn10 = 2131034213;
+			
+			// aapt resource value: 0x7f050075
+			public const int btn11 = 2131034229;
+			
+			// aapt resource value: 0x7f050068
+			public const int btn13 = 2131034216;
+			
+			// aapt resource value: 0x7f050074
+			public const int btn14 = 2131034228;
+			
+			// aapt resource value: 0x7f05006f
+			public const int btn15 = 2131034223;
+			
+			// aapt resource value: 0x7f050070
+			public const int btn16 = 2131034224;
+			
+			// aapt resource value: 0x7f050071
+			public const int btn17 = 2131034225;
+			
+			// aapt resource value: 0x7f050072
+			public const int btn18 = 2131034226;
+			
+			// aapt resource value: 0x7f05006d
+			public const int btn19 = 2131034221;
+			
+			// aapt resource value: 0x7f05006a
+			public const int btn20 = 2131034218;
+			
+			// aapt resource value: 0x7f05006b
+			public const int btn21 = 2131034219;
 			
 			// aapt resource value: 0x7f05002b
 			public const int btn_10 = 2131034155;
@@ -144,8 +192,128 @@ namespace BLE_AFCI {
 			// aapt resource value: 0x7f050003
 			public const int insearch = 2131034115;
 			
+			// aapt resource value: 0x7f05007c
+			public const int k1 = 2131034236;
+			
+			// aapt resource value: 0x7f05007d
+			public const int k2 = 2131034237;
+			
+			// aapt resource value: 0x7f05007f
+			public const int k3 = 2131034239;
+			
+			// aapt resource value: 0x7f050080
+			public const int k4 = 2131034240;
+			
+			// aapt resource value: 0x7f050082
+			public const int k5 = 2131034242;
+			
+			// aapt resource value: 0x7f050084
+			public const int k6 = 2131034244;
+			
+			// aapt resource value: 0x7f050086
+			public const int k7 = 2131034246;
+			
+			// aapt resource value: 0x7f050073
+			public const int l5 = 2131034227;
+			
 			// aapt resource value: 0x7f050002
 			public const int loading_indicator = 2131034114;
+			
+			// aapt resource value: 0x7f050088
+			public const int r = 2131034248;
+			
+			// aapt resource value: 0x7f050069
+			public const int row0 = 2131034217;
+			
+			// aapt resource value: 0x7f05006c
+			public const int row0o = 2131034220;
+			
+			// aapt resource value: 0x7f05006e
+			public const int row1 = 2131034222;
+			
+			// aapt resource value: 0x7f05007b
+			public const int row1o = 2131034235;
+			
+			// aapt resource value: 0x7f05007e
+			public const int row2o = 2131034238;
+			
+			// aapt resource value: 0x7f050081
+			public const int row3o = 2131034241;
+			
+			// aapt resource value: 0x7f050083
+			public const int row4o = 2131034243;
+			
+			// aapt resource value: 0x7f050085
+			public const int row5o = 2131034245;
+			
+			// aapt resource value: 0x7f050087
+			public const int row6o = 2131034247;
+			
+			// aapt resource value: 0x7f050076
+			public const int rowo = 2131034230;
+			
+			// aapt resource value: 0x7f05005a
+			public const int rowx1 = 2131034202;
+			
+			// aapt resource value: 0x7f05005d
+			public const int rowx2 = 2131034205;
+			
+			// aapt resource value: 0x7f050060
+			public const int rowx3 = 2131034208;
+			
+			// aapt resource value: 0x7f050063
+			public const int rowx4 = 2131034211;
+			
+			// aapt resource value: 0x7f050066
+			public const int rowx5 = 2131034214;
+			
+			// aapt resource value: 0x7f05004a
+			public const int t0 = 2131034186;
+			
+			// aapt resource value: 0x7f05004b
+			public const int t1 = 2131034187;
+			
+			// aapt resource value: 0x7f050054
+			public const int t10 = 2131034196;
+			
+			// aapt resource value: 0x7f050055
+			public const int t11 = 2131034197;
+			
+			// aapt resource value: 0x7f050056
+			public const int t12 = 2131034198;
+			
+			// aapt resource value: 0x7f050057
+			public const int t13 = 2131034199;
+			
+			// aapt resource value: 0x7f050058
+			public const int t14 = 2131034200;
+			
+			// aapt resource value: 0x7f050059
+			public const int t15 = 2131034201;
+			
+			// aapt resource value: 0x7f05004c
+			public const int t2 = 2131034188;
+			
+			// aapt resource value: 0x7f05004d
+			public const int t3 = 2131034189;
+			
+			// aapt resource value: 0x7f05004e
+			public const int t4 = 2131034190;
+			
+			// aapt resource value: 0x7f05004f
+			public const int t5 = 2131034191;
+			
+			// aapt resource value: 0x7f050050
+			public const int t6 = 2131034192;
+			
+			// aapt resource value: 0x7f050051
+			public const int t7 = 2131034193;
+			
+			// aapt resource value: 0x7f050052
+			public const int t8 = 2131034194;
+			
+			// aapt resource value: 0x7f050053
+			public const int t9 = 2131034195;
 			
 			// aapt resource value: 0x7f050007
 			public const int tableLayout1 = 2131034119;
@@ -284,6 +452,42 @@ namespace BLE_AFCI {
 			
 			// aapt resource value: 0x7f050001
 			public const int tv_title = 2131034113;
+			
+			// aapt resource value: 0x7f05005b
+			public const int v1 = 2131034203;
+			
+			// aapt resource value: 0x7f050064
+			public const int v12 = 2131034212;
+			
+			// aapt resource value: 0x7f050067
+			public const int v15 = 2131034215;
+			
+			// aapt resource value: 0x7f05005c
+			public const int v2 = 2131034204;
+			
+			// aapt resource value: 0x7f05005e
+			public const int v4 = 2131034206;
+			
+			// aapt resource value: 0x7f05005f
+			public const int v5 = 2131034207;
+			
+			// aapt resource value: 0x7f050061
+			public const int v7 = 2131034209;
+			
+			// aapt resource value: 0x7f050062
+			public const int v9 = 2131034210;
+			
+			// aapt resource value: 0x7f050078
+			public const int xc = 2131034232;
+			
+			// aapt resource value: 0x7f050079
+			public const int xe = 2131034233;
+			
+			// aapt resource value: 0x7f050077
+			public const int xk = 2131034231;
+			
+			// aapt resource value: 0x7f05007a
+			public const int xz = 2131034234;
 			
 			static Id() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
