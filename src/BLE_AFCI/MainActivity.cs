@@ -525,62 +525,62 @@ namespace BLE_AFCI
 
                         if (_protectMode == "1")
                         {
-                            Button btn2 = FindViewById<Button>(Resource.Id.btn18);
-                            btn2.SetTextColor(Color.Orange);
+                            Button btn18 = FindViewById<Button>(Resource.Id.btn18);
+                            btn18.SetTextColor(Color.Orange);
 
                         }
                         else
                         {
-                            Button btn2 = FindViewById<Button>(Resource.Id.btn18);
-                            btn2.SetTextColor(Color.White);
+                            Button btn18 = FindViewById<Button>(Resource.Id.btn18);
+                            btn18.SetTextColor(Color.White);
                         }
 
 
                         if (_onStatus == "1") //ON是否表示点亮
                         {
-                            Button btn0 = FindViewById<Button>(Resource.Id.btn15);
-                            btn0.SetTextColor(Color.Orange);
+                            Button btn15 = FindViewById<Button>(Resource.Id.btn15);
+                            btn15.SetTextColor(Color.Orange);
                         }
                         else
                         {
-                            Button btn0 = FindViewById<Button>(Resource.Id.btn15);
-                            btn0.SetTextColor(Color.White);
+                            Button btn15 = FindViewById<Button>(Resource.Id.btn15);
+                            btn15.SetTextColor(Color.White);
                         }
 
 
                         if (_offStatus == "1") //Off表示
                         {
-                            Button btn1 = FindViewById<Button>(Resource.Id.btn17);
-                            btn1.SetTextColor(Color.Orange);
+                            Button btn17 = FindViewById<Button>(Resource.Id.btn17);
+                            btn17.SetTextColor(Color.Orange);
                         }
                         else
                         {
-                            Button btn1 = FindViewById<Button>(Resource.Id.btn17);
-                            btn1.SetTextColor(Color.White);
+                            Button btn17 = FindViewById<Button>(Resource.Id.btn17);
+                            btn17.SetTextColor(Color.White);
                         }
 
 
                         if (_loadStatus == "1") //有负载表示
                         {
-                            Button btn3 = FindViewById<Button>(Resource.Id.btn16);
-                            btn3.SetTextColor(Color.Orange);
+                            Button btn16 = FindViewById<Button>(Resource.Id.btn16);
+                            btn16.SetTextColor(Color.Orange);
                         }
                         else
                         {
-                            Button btn3 = FindViewById<Button>(Resource.Id.btn16);
-                            btn3.SetTextColor(Color.White);
+                            Button btn16 = FindViewById<Button>(Resource.Id.btn16);
+                            btn16.SetTextColor(Color.White);
                         }
 
 
                         if (_arcGainStatus == "1") //ARC Gain表示
                         {
-                            Button btn4 = FindViewById<Button>(Resource.Id.btn20);
-                            btn4.SetTextColor(Color.Orange);
+                            Button btn20 = FindViewById<Button>(Resource.Id.btn20);
+                            btn20.SetTextColor(Color.Orange);
                         }
                         else
                         {
-                            Button btn4 = FindViewById<Button>(Resource.Id.btn20);
-                            btn4.SetTextColor(Color.White);
+                            Button btn20 = FindViewById<Button>(Resource.Id.btn20);
+                            btn20.SetTextColor(Color.White);
                         }
 
 
@@ -592,77 +592,77 @@ namespace BLE_AFCI
                         {
                             if (_arcLevel == "0")
                             {
-                                TableRow row0o = FindViewById<TableRow>(Resource.Id.row0);
-                                row0o.Visibility = ViewStates.Gone;
+                                TableRow row0 = FindViewById<TableRow>(Resource.Id.row0);
+                                row0.Visibility = ViewStates.Gone;
 
-                                TableRow row0oo = FindViewById<TableRow>(Resource.Id.row0o);
-                                row0oo.Visibility = ViewStates.Visible;
+                                TableRow row0o = FindViewById<TableRow>(Resource.Id.row0o);
+                                row0o.Visibility = ViewStates.Visible;
                                 F1State = false;
                             }
                             else
                             {
-                                TableRow row0o = FindViewById<TableRow>(Resource.Id.row0);
-                                row0o.Visibility = ViewStates.Visible;
+                                TableRow row0 = FindViewById<TableRow>(Resource.Id.row0);
+                                row0.Visibility = ViewStates.Visible;
 
-                                TableRow row0oo = FindViewById<TableRow>(Resource.Id.row0o);
-                                row0oo.Visibility = ViewStates.Gone;
+                                TableRow row0o = FindViewById<TableRow>(Resource.Id.row0o);
+                                row0o.Visibility = ViewStates.Gone;
                             }
                         }
 
-                        TextView _v01 = FindViewById<TextView>(Resource.Id.v1);
-                        _v01.Text = _mbusV + "V";
+                        TextView v1 = FindViewById<TextView>(Resource.Id.v1);
+                        v1.Text = _mbusV + "V";
 
-                        TextView _v11 = FindViewById<TextView>(Resource.Id.v2);
+                        TextView v2 = FindViewById<TextView>(Resource.Id.v2);
                         // Current, temperature and energy arrive in tenths. For example, a raw
                         // value of 123 is shown as 12.3. The "N1" format always shows one decimal
                         // place and adds group separators for the current culture.
                         string _mbusI = string.Format("{0:N1}", decimal.Round(decimal.Parse(_mCurrFan) / decimal.Parse("10"), 1)); //Calculate Digit
-                        _v11.Text = _mbusI + "A";
+                        v2.Text = _mbusI + "A";
 
-                        TextView _v21 = FindViewById<TextView>(Resource.Id.v4);
+                        TextView v4 = FindViewById<TextView>(Resource.Id.v4);
                         string _mTempX = string.Format("{0:N1}", decimal.Round(decimal.Parse(_mTemp) / decimal.Parse("10"), 1));
-                        _v21.Text = _mTempX;
+                        v4.Text = _mTempX;
 
-                        TextView _v31 = FindViewById<TextView>(Resource.Id.v5);
-                        _v31.Text = _ACPower + "℃";
+                        TextView v5 = FindViewById<TextView>(Resource.Id.v5);
+                        v5.Text = _ACPower + "℃";
 
-                        TextView _v41 = FindViewById<TextView>(Resource.Id.v7);
+                        TextView v7 = FindViewById<TextView>(Resource.Id.v7);
                         string _accPower = string.Format("{0:N1}", decimal.Round(decimal.Parse(_mCurrPWM) / decimal.Parse("10"), 1));
-                        _v41.Text = _accPower + "Kwh";
+                        v7.Text = _accPower + "Kwh";
 
-                        TextView _v51 = FindViewById<TextView>(Resource.Id.v9);
-                        _v51.Text = _firm + "mA";
+                        TextView v9 = FindViewById<TextView>(Resource.Id.v9);
+                        v9.Text = _firm + "mA";
 
-                        Button _v3 = FindViewById<Button>(Resource.Id.btn10);
-                        _v3.Text = _modelCode;
+                        Button btn10 = FindViewById<Button>(Resource.Id.btn10);
+                        btn10.Text = _modelCode;
 
                         // Only the values 0, 1, 2, 4 and 8 have labels. Any other value, including
                         // combined bits such as 3, leaves the text from the previous frame in
                         // place.
-                        TextView _v61 = FindViewById<TextView>(Resource.Id.v12);
+                        TextView v12 = FindViewById<TextView>(Resource.Id.v12);
                         if (_eol == "0")
                         {
-                            _v61.Text = "None";
+                            v12.Text = "None";
                         }
                         if (_eol == "1")
                         {
-                            _v61.Text = "LK";
+                            v12.Text = "LK";
                         }
                         if (_eol == "2")
                         {
-                            _v61.Text = "ARC";
+                            v12.Text = "ARC";
                         }
                         if (_eol == "4")
                         {
-                            _v61.Text = "UV";
+                            v12.Text = "UV";
                         }
                         if (_eol == "8")
                         {
-                            _v61.Text = "OV";
+                            v12.Text = "OV";
                         }
 
-                        TextView _v71 = FindViewById<TextView>(Resource.Id.v15);
-                        _v71.Text = _arcGain;
+                        TextView v15 = FindViewById<TextView>(Resource.Id.v15);
+                        v15.Text = _arcGain;
 
 
 
@@ -762,8 +762,8 @@ namespace BLE_AFCI
 
 
            
-            Button jsSetTime = FindViewById<Button>(Resource.Id.r);
-            jsSetTime.Click += Btn_RETURN_Click;
+            Button btnReturn = FindViewById<Button>(Resource.Id.r);
+            btnReturn.Click += Btn_RETURN_Click;
             
 
            
@@ -1252,32 +1252,32 @@ namespace BLE_AFCI
         /// </summary>
         public void Clear()
         {
-            TextView _v01 = FindViewById<TextView>(Resource.Id.v1);
-            _v01.Text = "";
+            TextView v1 = FindViewById<TextView>(Resource.Id.v1);
+            v1.Text = "";
 
-            TextView _v11 = FindViewById<TextView>(Resource.Id.v2);
-            _v11.Text = "";
+            TextView v2 = FindViewById<TextView>(Resource.Id.v2);
+            v2.Text = "";
 
-            TextView _v21 = FindViewById<TextView>(Resource.Id.v4);
-            _v21.Text = "";
+            TextView v4 = FindViewById<TextView>(Resource.Id.v4);
+            v4.Text = "";
 
-            TextView _v31 = FindViewById<TextView>(Resource.Id.v5);
-            _v31.Text = "";
+            TextView v5 = FindViewById<TextView>(Resource.Id.v5);
+            v5.Text = "";
 
-            TextView _v41 = FindViewById<TextView>(Resource.Id.v7);
-            _v41.Text = "";
+            TextView v7 = FindViewById<TextView>(Resource.Id.v7);
+            v7.Text = "";
 
-            TextView _v51 = FindViewById<TextView>(Resource.Id.v9);
-            _v51.Text = "";
+            TextView v9 = FindViewById<TextView>(Resource.Id.v9);
+            v9.Text = "";
 
-            Button _v3 = FindViewById<Button>(Resource.Id.btn10);
-            _v3.Text = "30";
+            Button btn10 = FindViewById<Button>(Resource.Id.btn10);
+            btn10.Text = "30";
 
-            TextView _v61 = FindViewById<TextView>(Resource.Id.v12);
-            _v61.Text = "";
+            TextView v12 = FindViewById<TextView>(Resource.Id.v12);
+            v12.Text = "";
 
-            TextView _v71 = FindViewById<TextView>(Resource.Id.v15);
-            _v71.Text = "";
+            TextView v15 = FindViewById<TextView>(Resource.Id.v15);
+            v15.Text = "";
 
             TableRow row0 = FindViewById<TableRow>(Resource.Id.row0);
             row0.Visibility = ViewStates.Visible;
@@ -1336,9 +1336,9 @@ namespace BLE_AFCI
             ImageView xz = FindViewById<ImageView>(Resource.Id.xz);
             xz.Visibility = ViewStates.Gone;
 
-            Button btn2 = FindViewById<Button>(Resource.Id.btn20);
+            Button btn20 = FindViewById<Button>(Resource.Id.btn20);
             F1State = false;
-            btn2.SetTextColor(Color.White);
+            btn20.SetTextColor(Color.White);
         }
     }
 }
