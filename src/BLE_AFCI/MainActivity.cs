@@ -486,31 +486,31 @@ namespace BLE_AFCI
                         // 1*256+44 = 300, shown as "300V". Each result stays within 0..65535, so
                         // int cannot overflow.
                         string _mbusV = (int.Parse(buffer[2].ToString()) * 256 + int.Parse(buffer[3].ToString())).ToString(); //Bus Voltage
-                        string _mCurrFan = (int.Parse(buffer[4].ToString()) * 256 + int.Parse(buffer[5].ToString())).ToString(); //Current
-                        string _mCurrPWM = (int.Parse(buffer[6].ToString()) * 256 + int.Parse(buffer[7].ToString())).ToString(); //Accumulation
+                        string _mCurrent = (int.Parse(buffer[4].ToString()) * 256 + int.Parse(buffer[5].ToString())).ToString(); //Current
+                        string _mAccPower = (int.Parse(buffer[6].ToString()) * 256 + int.Parse(buffer[7].ToString())).ToString(); //Accumulation
                         string _mTemp = buffer[8].ToString();
                         string _firm = buffer[14].ToString();
                         string _modelCode = buffer[11].ToString(); //Breaker Size
                         string _ACPower = buffer[12].ToString();
-                        string _eol = buffer[9].ToString(); //Trip Reason        
+                        string _tripReason = buffer[9].ToString(); //Trip Reason        
                         string _language = buffer[10].ToString();
                         // Convert.ToString(b, 2) drops leading zeros, for example 5 gives "101".
                         // Return8Str pads it to 8 characters, so Length - k always picks bit k-1
                         // counted from the least significant bit, never a leading digit that is
                         // missing.
-                        string _11Byte2Str = Return8Str(Convert.ToString(buffer[13], 2));
+                        string _13Byte2Str = Return8Str(Convert.ToString(buffer[13], 2));
                         // Bit 0 of buffer[13]. Its value is kept in CurrentMode, and the RETURN
                         // button uses it to choose between row0 and row0o.
-                        string _arcLevel = _11Byte2Str[_11Byte2Str.Length - 1].ToString(); //ARC Level
+                        string _arcLevel = _13Byte2Str[_13Byte2Str.Length - 1].ToString(); //ARC Level
                         CurrentMode = _arcLevel;
                         // Bit 1 of buffer[13]. It colours btn20 orange when set and white when
                         // clear.
-                        string _arcGainStatus = _11Byte2Str[_11Byte2Str.Length - 2].ToString(); //ARC Gain        
+                        string _arcGainStatus = _13Byte2Str[_13Byte2Str.Length - 2].ToString(); //ARC Gain        
                         string _11Byte3Str = Return8Str(Convert.ToString(buffer[13], 2));
                         // The four high bits of buffer[13] (bits 7..4) are read as one value from
                         // 0 to 15, most significant first. For example, buffer[13]=0xA3 is
                         // "10100011", so 1*8 + 0*4 + 1*2 + 0 = 10. _11Byte3Str is the same string
-                        // as _11Byte2Str.
+                        // as _13Byte2Str.
                         string _arcGain = (int.Parse(_11Byte3Str[_11Byte3Str.Length - 8].ToString()) * 2 * 2 * 2 + int.Parse(_11Byte3Str[_11Byte3Str.Length - 7].ToString()) * 2 * 2 + int.Parse(_11Byte3Str[_11Byte3Str.Length - 6].ToString()) * 2 + int.Parse(_11Byte3Str[_11Byte3Str.Length - 5].ToString())).ToString(); //ARC
 
                         // Byte 10 packs the status lights: bit 0 is ON, bit 1 is LOAD, bit 2 is
@@ -616,7 +616,7 @@ namespace BLE_AFCI
                         // Current, temperature and energy arrive in tenths. For example, a raw
                         // value of 123 is shown as 12.3. The "N1" format always shows one decimal
                         // place and adds group separators for the current culture.
-                        string _mbusI = string.Format("{0:N1}", decimal.Round(decimal.Parse(_mCurrFan) / decimal.Parse("10"), 1)); //Calculate Digit
+                        string _mbusI = string.Format("{0:N1}", decimal.Round(decimal.Parse(_mCurrent) / decimal.Parse("10"), 1)); //Calculate Digit
                         v2.Text = _mbusI + "A";
 
                         TextView v4 = FindViewById<TextView>(Resource.Id.v4);
@@ -627,7 +627,7 @@ namespace BLE_AFCI
                         v5.Text = _ACPower + "℃";
 
                         TextView v7 = FindViewById<TextView>(Resource.Id.v7);
-                        string _accPower = string.Format("{0:N1}", decimal.Round(decimal.Parse(_mCurrPWM) / decimal.Parse("10"), 1));
+                        string _accPower = string.Format("{0:N1}", decimal.Round(decimal.Parse(_mAccPower) / decimal.Parse("10"), 1));
                         v7.Text = _accPower + "Kwh";
 
                         TextView v9 = FindViewById<TextView>(Resource.Id.v9);
@@ -640,23 +640,23 @@ namespace BLE_AFCI
                         // combined bits such as 3, leaves the text from the previous frame in
                         // place.
                         TextView v12 = FindViewById<TextView>(Resource.Id.v12);
-                        if (_eol == "0")
+                        if (_tripReason == "0")
                         {
                             v12.Text = "None";
                         }
-                        if (_eol == "1")
+                        if (_tripReason == "1")
                         {
                             v12.Text = "LK";
                         }
-                        if (_eol == "2")
+                        if (_tripReason == "2")
                         {
                             v12.Text = "ARC";
                         }
-                        if (_eol == "4")
+                        if (_tripReason == "4")
                         {
                             v12.Text = "UV";
                         }
-                        if (_eol == "8")
+                        if (_tripReason == "8")
                         {
                             v12.Text = "OV";
                         }
