@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
@@ -478,22 +477,19 @@ namespace BLE_AFCI
                             return;
                         }
 
-                        Regex r = new Regex("^0+"); 
-
 
                         // Byte pairs 2-3, 4-5 and 6-7 are big-endian 16-bit values: high byte
                         // times 256 plus low byte. For example, buffer[2]=1 and buffer[3]=44 give
                         // 1*256+44 = 300, shown as "300V". Each result stays within 0..65535, so
                         // int cannot overflow.
-                        string _mbusV = (int.Parse(buffer[2].ToString()) * 256 + int.Parse(buffer[3].ToString())).ToString(); //Bus Voltage
-                        string _mCurrent = (int.Parse(buffer[4].ToString()) * 256 + int.Parse(buffer[5].ToString())).ToString(); //Current
-                        string _mAccPower = (int.Parse(buffer[6].ToString()) * 256 + int.Parse(buffer[7].ToString())).ToString(); //Accumulation
+                        string _mbusV = (buffer[2] * 256 + buffer[3]).ToString(); //Bus Voltage
+                        string _mCurrent = (buffer[4] * 256 + buffer[5]).ToString(); //Current
+                        string _mAccPower = (buffer[6] * 256 + buffer[7]).ToString(); //Accumulation
                         string _mTemp = buffer[8].ToString();
                         string _firm = buffer[14].ToString();
                         string _modelCode = buffer[11].ToString(); //Breaker Size
                         string _ACPower = buffer[12].ToString();
                         string _tripReason = buffer[9].ToString(); //Trip Reason        
-                        string _language = buffer[10].ToString();
                         // Convert.ToString(b, 2) drops leading zeros, for example 5 gives "101".
                         // Return8Str pads it to 8 characters, so Length - k always picks bit k-1
                         // counted from the least significant bit, never a leading digit that is
@@ -506,12 +502,10 @@ namespace BLE_AFCI
                         // Bit 1 of buffer[13]. It colours btn20 orange when set and white when
                         // clear.
                         string _arcGainStatus = _13Byte2Str[_13Byte2Str.Length - 2].ToString(); //ARC Gain        
-                        string _11Byte3Str = Return8Str(Convert.ToString(buffer[13], 2));
                         // The four high bits of buffer[13] (bits 7..4) are read as one value from
                         // 0 to 15, most significant first. For example, buffer[13]=0xA3 is
-                        // "10100011", so 1*8 + 0*4 + 1*2 + 0 = 10. _11Byte3Str is the same string
-                        // as _13Byte2Str.
-                        string _arcGain = (int.Parse(_11Byte3Str[_11Byte3Str.Length - 8].ToString()) * 2 * 2 * 2 + int.Parse(_11Byte3Str[_11Byte3Str.Length - 7].ToString()) * 2 * 2 + int.Parse(_11Byte3Str[_11Byte3Str.Length - 6].ToString()) * 2 + int.Parse(_11Byte3Str[_11Byte3Str.Length - 5].ToString())).ToString(); //ARC
+                        // "10100011", so 1*8 + 0*4 + 1*2 + 0 = 10.
+                        string _arcGain = (int.Parse(_13Byte2Str[_13Byte2Str.Length - 8].ToString()) * 2 * 2 * 2 + int.Parse(_13Byte2Str[_13Byte2Str.Length - 7].ToString()) * 2 * 2 + int.Parse(_13Byte2Str[_13Byte2Str.Length - 6].ToString()) * 2 + int.Parse(_13Byte2Str[_13Byte2Str.Length - 5].ToString())).ToString(); //ARC
 
                         // Byte 10 packs the status lights: bit 0 is ON, bit 1 is LOAD, bit 2 is
                         // OFF and bit 3 is protection mode. Each lit status colours its button
@@ -616,18 +610,18 @@ namespace BLE_AFCI
                         // Current, temperature and energy arrive in tenths. For example, a raw
                         // value of 123 is shown as 12.3. The "N1" format always shows one decimal
                         // place and adds group separators for the current culture.
-                        string _mbusI = string.Format("{0:N1}", decimal.Round(decimal.Parse(_mCurrent) / decimal.Parse("10"), 1)); //Calculate Digit
+                        string _mbusI = string.Format("{0:N1}", decimal.Round(decimal.Parse(_mCurrent) / 10, 1)); //Calculate Digit
                         v2.Text = _mbusI + "A";
 
                         TextView v4 = FindViewById<TextView>(Resource.Id.v4);
-                        string _mTempX = string.Format("{0:N1}", decimal.Round(decimal.Parse(_mTemp) / decimal.Parse("10"), 1));
+                        string _mTempX = string.Format("{0:N1}", decimal.Round(decimal.Parse(_mTemp) / 10, 1));
                         v4.Text = _mTempX;
 
                         TextView v5 = FindViewById<TextView>(Resource.Id.v5);
                         v5.Text = _ACPower + "℃";
 
                         TextView v7 = FindViewById<TextView>(Resource.Id.v7);
-                        string _accPower = string.Format("{0:N1}", decimal.Round(decimal.Parse(_mAccPower) / decimal.Parse("10"), 1));
+                        string _accPower = string.Format("{0:N1}", decimal.Round(decimal.Parse(_mAccPower) / 10, 1));
                         v7.Text = _accPower + "Kwh";
 
                         TextView v9 = FindViewById<TextView>(Resource.Id.v9);
@@ -670,7 +664,7 @@ namespace BLE_AFCI
                     }
                     catch (Exception ex)
                     {
-                        Toast.MakeText(this, (ex.Message).ToString(), ToastLength.Long).Show();
+                        Toast.MakeText(this, ex.Message, ToastLength.Long).Show();
                     }
                
             });
@@ -697,7 +691,6 @@ namespace BLE_AFCI
             _progressBar.Visibility = ViewStates.Invisible;
 
 
-            LinearLayout NVLayout = FindViewById<LinearLayout>(Resource.Id.NVLayout);
             
 
 
@@ -856,7 +849,7 @@ namespace BLE_AFCI
 
 
             }
-            catch (Exception ex)
+            catch (Exception)
             {
 
             }
@@ -950,16 +943,16 @@ namespace BLE_AFCI
                             layoutParams.RightMargin = 10;
                             layoutParams.TopMargin = 10;
                             layoutParams.BottomMargin = 10;
-                            layoutParams.Weight = (float)1.0;
-                            btn.LayoutParameters = (layoutParams);
+                            layoutParams.Weight = 1.0f;
+                            btn.LayoutParameters = layoutParams;
                             btn.SetBackgroundResource(Resource.Drawable.roundedred);
 
-                            btn.Tag = (device);
+                            btn.Tag = device;
 
                             string[] _Names = device.Address.Split(':');
                             btn.Text = _Names[_Names.Length - 1];
                             btn.SetTextColor(Color.Black);
-                            btn.TextSize = (18);
+                            btn.TextSize = 18;
                             btn.Click += Btn_Click;
 
 
@@ -991,16 +984,16 @@ namespace BLE_AFCI
                     layoutParamss.RightMargin = 10;
                     layoutParamss.TopMargin = 10;
                     layoutParamss.BottomMargin = 10;
-                    layoutParamss.Weight = (float)1.0;
-                    btns.LayoutParameters = (layoutParamss);
+                    layoutParamss.Weight = 1.0f;
+                    btns.LayoutParameters = layoutParamss;
                     btns.SetBackgroundResource(Resource.Drawable.rounded);
 
-                    btns.Tag = (device);
+                    btns.Tag = device;
 
                     string[] _Namess = device.Address.Split(':');
                     btns.Text = _Namess[_Namess.Length - 1];
                     btns.SetTextColor(Color.White);
-                    btns.TextSize = (18);
+                    btns.TextSize = 18;
                     btns.Click += Btn_Click;
 
 
@@ -1028,13 +1021,13 @@ namespace BLE_AFCI
                     layoutParams.RightMargin = 10;
                     layoutParams.TopMargin = 10;
                     layoutParams.BottomMargin = 10;
-                    layoutParams.Weight = (float)1.0;
-                    btn.LayoutParameters = (layoutParams);
+                    layoutParams.Weight = 1.0f;
+                    btn.LayoutParameters = layoutParams;
                     btn.SetBackgroundResource(Resource.Drawable.rounded);
 
                     btn.Text = "";
 
-                    btn.TextSize = (18);
+                    btn.TextSize = 18;
                     if ((allBtn - count - i)>4)
                     {
                         linear_back.AddView(btn);
